@@ -40,7 +40,7 @@ namespace Zentelix
                 // Builds the bit-reversal table by doubling: for n=8 it gives 0,4,2,6,1,5,3,7.
                 for (int k = 1; k < n; k *= 2)
                 {
-                    for (int j = 0; j < k; ++j) { bTable_[j + k] = bTable_[j] + m; }
+                    for (int j = 0; j < k && j + k < n; ++j) { bTable_[j + k] = bTable_[j] + m; }
                     m /= 2;
                 }
             }
