@@ -7,7 +7,7 @@ namespace Zentelix
         /// <summary>
         /// Builds a taper table once, then multiplies it into each frame of the same length.
         /// </summary>
-        class Window
+        public class Window
         {
             public enum Type { Hanning, Hamming, Blackman };
 
