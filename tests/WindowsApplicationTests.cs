@@ -1,8 +1,8 @@
-extern alias WindowsApplication002;
+extern alias ZentelixWindowsApplication;
 
 using System.Numerics;
 using System.Windows.Forms;
-using WindowsApplication002::Zentelix.WindowsApplication;
+using ZentelixWindowsApplication::Zentelix.WindowsApplication;
 using Xunit;
 
 namespace Zentelix
