@@ -31,15 +31,13 @@ namespace Zentelix
             /// </summary>
             public float Execute()
             {
-                const float m2 = -2.0f, m3 = 3.0f;
-
                 float out_ = 0.0f;
 
                 if (t_ < t1_)
                 {
-                    float t1_t_ = t_ / t1_;
+                    float t_t1_ = t_ / t1_;
                     // 3u^2 - 2u^3 rises from 0 to amp with zero slope at both ends.
-                    out_ = amp_ * (m3 + m2 * t1_t_) * t1_t_ * t1_t_;
+                    out_ = amp_ * (3.0f - 2.0f * t_t1_) * t_t1_ * t_t1_;
                 }
 
                 if (t_ >= t1_ && t_ < t1_ + t2_)
