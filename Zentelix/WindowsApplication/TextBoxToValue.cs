@@ -71,18 +71,18 @@ namespace Zentelix
                 x = 0.0;
 
                 // ToDouble処理を複素数分つなげている
-                var str_ = tBox.Text.Split(',');
+                var parts = tBox.Text.Split(',');
                 // More than one comma is rejected before any parsing.
-                if (str_.Length > 2) { return ErrorMessage(tBox, "不正な文字列です。"); }
+                if (parts.Length > 2) { return ErrorMessage(tBox, "不正な文字列です。"); }
 
                 double[] vv = new double[2];
                 // Left at 0 so that input without a comma yields a purely real value.
                 vv[1] = 0;
 
-                for (int i = 0; i < str_.Length; ++i)
+                for (int i = 0; i < parts.Length; ++i)
                 {
                     // An empty part, as in "1," or ",2", fails to parse and is reported.
-                    if (!double.TryParse(str_[i], out vv[i])) { return ErrorMessage(tBox, "不正な文字列です。"); }
+                    if (!double.TryParse(parts[i], out vv[i])) { return ErrorMessage(tBox, "不正な文字列です。"); }
                 }
 
                 x = new Complex(vv[0], vv[1]);
